@@ -23,7 +23,7 @@ namespace CryptoArbitrageDemo
             //separatory
             string[] word = new string[]
             {
-                "\"", "{", "}", ":", "[", "]"
+                "\"", "{", "}", ":", "[", "]", ","
             };
             string h = string.Empty;
 
@@ -44,7 +44,7 @@ namespace CryptoArbitrageDemo
                         }
                     }
                 }//zczytanie strony
-                // Splitting on quotes, braces, colons and brackets leaves keys and values as
+                // Splitting on quotes, braces, colons, brackets and commas leaves keys and values as
                 // alternating tokens, so tokens 7 and 9 are the two prices only while the response
                 // keeps its field order.
                 string[] parts = h.Split(word, StringSplitOptions.RemoveEmptyEntries);
