@@ -8,6 +8,7 @@ namespace CryptoArbitrageDemo
     {
         public static int arrnum;
         public static string[,] Data;
+        public static string ApiUrl = " https://bitbay.net/API/Public/";
         public static void GetDataBitBay()
         {
             //arraya
@@ -30,7 +31,7 @@ namespace CryptoArbitrageDemo
             for (int i = 0; i < 9; i++)
             {
                 //poÅczenie ze stronÄ
-                string url = " https://bitbay.net/API/Public/" + tab[i] + "/orderbook/ticker.json";
+                string url = ApiUrl + tab[i] + "/orderbook/ticker.json";
                 var httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
                 // A failed request throws here and ends the loop, so rows already written stay in
                 // Data.
