@@ -22,11 +22,11 @@ namespace CryptoArbitrageDemo
                 "BTCUSDT", "ETHUSDT", "LTCUSDT", "XRPUSDT", "GAMEUSDT", "DASHUSDT", "LSKUSDT", "BTGUSDT", "BCCUSDT"
             };
             //separatory
-            string[] word = new string[]
+            string[] separators = new string[]
             {
                 "\"", "{", "}", ":", "[", "]", ","
             };
-            string h = string.Empty;
+            string json = string.Empty;
 
             for (int i = 0; i < 9; i++)
             {
@@ -41,14 +41,14 @@ namespace CryptoArbitrageDemo
                     {
                         using (StreamReader read = new StreamReader(responseStream))
                         {
-                            h = read.ReadToEnd();
+                            json = read.ReadToEnd();
                         }
                     }
                 }//zczytanie strony
                 // Splitting on quotes, braces, colons, brackets and commas leaves keys and values as
                 // alternating tokens, so tokens 7 and 9 are the two prices only while the response
                 // keeps its field order.
-                string[] parts = h.Split(word, StringSplitOptions.RemoveEmptyEntries);
+                string[] parts = json.Split(separators, StringSplitOptions.RemoveEmptyEntries);
                 //segregacja danych
                 int arrlength, start, stop, liter;
                 arrlength = parts.Length;
