@@ -30,7 +30,7 @@ namespace CryptoArbitrageDemo
 
             for (int i = 0; i < 9; i++)
             {
-                //poÅczenie ze stronÄ
+                //połączenie ze stroną
                 string url = ApiUrl + tab[i] + "/orderbook/ticker.json";
                 var httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
                 // A failed request throws here and ends the loop, so rows already written stay in
